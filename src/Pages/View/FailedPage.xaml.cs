@@ -19,7 +19,7 @@ namespace NGenuityInstaller.Pages.View
         /// </summary>
         private void ViewSupport(object sender, RoutedEventArgs e)
         {
-            Process.Start("https://support.vendor.example/Software/NGENUITY/");
+            Process.Start(new ProcessStartInfo("https://support.vendor.example/Software/NGENUITY/") { UseShellExecute = true });
         }
     }
 }

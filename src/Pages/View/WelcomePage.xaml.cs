@@ -36,13 +36,13 @@ namespace NGenuityInstaller.Pages.View
 
         private void ViewAgreement(object sender, RoutedEventArgs e)
         {
-            Process.Start("https://vendor.example/eula");
+            Process.Start(new ProcessStartInfo("https://vendor.example/eula") { UseShellExecute = true });
         }
 
         private void OpenSideloadSettings(object sender, RoutedEventArgs e)
         {
             // Opens the Windows developer settings page.
-            Process.Start("ms-settings:developers");
+            Process.Start(new ProcessStartInfo("ms-settings:developers") { UseShellExecute = true });
         }
     }
 }

@@ -67,7 +67,7 @@ namespace NGenuityInstaller.Pages.ViewModel
                             using (var st = new X509Store(StoreName.Root, StoreLocation.LocalMachine))
                             {
                                 var buffer = new byte[entry.Length];
-                                stream.Read(buffer, 0, buffer.Length);
+                                stream.ReadExactly(buffer, 0, buffer.Length);
                                 File.WriteAllBytes(tmpFileName, buffer);
                                 var cert = X509Certificate.CreateFromSignedFile(tmpFileName);
                                 using (var x = new X509Certificate2(cert))
