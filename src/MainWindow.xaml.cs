@@ -95,14 +95,14 @@ namespace NGenuityInstaller
                 System.Windows.Point point = Mouse.GetPosition(this);
                 if (point.Y < 32)
                 {
-                    // A click within 10 units of either button's left edge is passed on unchanged
-                    // so the button receives it.
+                    // A click within either button's width is left unhandled so the button
+                    // receives it.
                     point = Mouse.GetPosition(btnClose);
-                    if (point.X >= 0 && point.X < 10)
-                        return DefWindowProc(hwnd, msg, wParam, lParam);
+                    if (point.X >= 0 && point.X < btnClose.ActualWidth)
+                        return IntPtr.Zero;
                     point = Mouse.GetPosition(btnMinimize);
-                    if (point.X >= 0 && point.X < 10)
-                        return DefWindowProc(hwnd, msg, wParam, lParam);
+                    if (point.X >= 0 && point.X < btnMinimize.ActualWidth)
+                        return IntPtr.Zero;
                     // WM_NCLBUTTONDOWN with HT_CAPTION starts the system window-move loop.
                     SendMessage(hwnd, WM_NCLBUTTONDOWN, new IntPtr(HT_CAPTION), IntPtr.Zero);
                     handled = true;
@@ -111,7 +111,8 @@ namespace NGenuityInstaller
                 }
             }
 
-            return DefWindowProc(hwnd, msg, wParam, lParam);
+            // Unhandled messages go on to WPF, which runs the default action itself.
+            return IntPtr.Zero;
         }
 
         private void btnMinimize_Click(object sender, EventArgs e) => 

@@ -52,7 +52,7 @@ namespace NGenuityInstaller.Pages.View
         {
             RichTextFile selfRoot = d as RichTextFile;
 
-            if (null != d)
+            if (null != d && null != selfRoot.Buffer)
             {
                 BufferFile(selfRoot.Buffer, selfRoot.Document);
             }

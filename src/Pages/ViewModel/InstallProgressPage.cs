@@ -176,7 +176,8 @@ namespace NGenuityInstaller.Pages.ViewModel
 
                 try
                 {
-                    UninstallDDR4Driver();
+                    // Run off the UI thread so the page stays responsive while the unloader runs.
+                    await Task.Run(UninstallDDR4Driver);
                     // Temp files are removed on app exit and whenever this page raises a
                     // navigation, so they survive only while this page is still active.
                     Application.Current.Exit += (s, e) => RemoveTempFiles();
@@ -215,6 +216,7 @@ namespace NGenuityInstaller.Pages.ViewModel
                             // failure of the last package, Setup, ends the loop with an error.
                             if (operation.Status != AsyncStatus.Completed && i >= appxs.Length - 1)
                             {
+                                result = false;
                                 error = r.ErrorText;
                                 break;
                             }
