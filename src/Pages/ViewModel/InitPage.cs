@@ -15,7 +15,7 @@ namespace NGenuityInstaller.Pages.ViewModel
         {
             // Release 1809 is the minimum; anything lower stops on the failure page with the
             // MinimumWindowsVersion text.
-            if (SetupApplication.ReleaseId < 1809)
+            if (SetupApplication.ReleaseId < SetupApplication.MinReleaseId)
             {
                 base.Activate(new PageEventArgs
                 {
@@ -26,7 +26,7 @@ namespace NGenuityInstaller.Pages.ViewModel
             }
             else
             {
-                if (SetupApplication.PackageManager.FindPackages().Where(p => p.Id.Name.Contains("33C30B79.HyperXNGenuity")).Any())
+                if (SetupApplication.PackageManager.FindPackages().Where(p => p.Id.Name.Contains(SetupApplication.StorePackageName)).Any())
                 {
                     base.Activate(new PageEventArgs { NextPage = PageType.FailedPage, ActivationType = ActivationType.Before, Arg = Application.Current.Resources["StoreVersionDetected"]  });
                 }
@@ -36,10 +36,10 @@ namespace NGenuityInstaller.Pages.ViewModel
                     {
                         // First throws when nothing matches, so a machine without the package
                         // lands in the catch and starts at the welcome page.
-                        var Version = SetupApplication.PackageManager.FindPackages()
-                        .Where(p => p.Id.Name.Contains("com.fennetro.ngenuity2")).First().Id.Version;
+                        var installedVersion = SetupApplication.PackageManager.FindPackages()
+                        .Where(p => p.Id.Name.Contains(SetupApplication.PackageName)).First().Id.Version;
 
-                        if (SetupApplication.PackageVersion < new System.Version(Version.Major, Version.Minor, Version.Build, Version.Revision))
+                        if (SetupApplication.PackageVersion < new Version(installedVersion.Major, installedVersion.Minor, installedVersion.Build, installedVersion.Revision))
                         {
                             base.Activate(new PageEventArgs { NextPage = PageType.NewerVersionPage });
                         }
