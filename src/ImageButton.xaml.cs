@@ -80,14 +80,14 @@ namespace NGenuityInstaller
 
         public Object CommandParameter
         {
-            get { return (Object)GetValue(CommandParameterProperty); }
+            get { return GetValue(CommandParameterProperty); }
             set { SetValue(CommandParameterProperty, value); }
         }
 
         private static void CommandParameter_Changed(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var button = sender as ImageButton;
-            button.CommandParameter = e.NewValue as Object;
+            button.CommandParameter = e.NewValue;
         }
 
         public SolidColorBrush FillBrush
@@ -121,8 +121,7 @@ namespace NGenuityInstaller
             this.textbox.Foreground = new SolidColorBrush(Color.FromArgb(255, 255, 255, 255));
             // ImageButtonBackgroundBrush must be defined in the application resources; a missing
             // key leaves the background empty.
-            var fill = (SolidColorBrush)Application.Current.Resources["ImageButtonBackgroundBrush"];
-            this.FillBrush = fill;
+            this.FillBrush = (SolidColorBrush)Application.Current.Resources["ImageButtonBackgroundBrush"];
         }
 
         #endregion

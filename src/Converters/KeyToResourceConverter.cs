@@ -14,7 +14,7 @@ namespace NGenuityInstaller.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return Resources.ResourceManager.GetObject(Application.Current.Resources[parameter.ToString()].ToString()) as object;
+            return Resources.ResourceManager.GetObject(Application.Current.Resources[parameter.ToString()].ToString());
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {

@@ -172,7 +172,7 @@ namespace NGenuityInstaller.Pages.ViewModel
 
                 // Each package owns an equal share of the bar; with 4 packages that is 25 per
                 // package.
-                percentage = (float)((float)100 / appxs.Length);
+                percentage = 100f / appxs.Length;
 
                 try
                 {
@@ -201,14 +201,13 @@ namespace NGenuityInstaller.Pages.ViewModel
 
                         try
                         {
-                            var installOptions = DeploymentOptions.ForceApplicationShutdown;
-                            var operation = SetupApplication.PackageManager.AddPackageAsync(new Uri(tmpFiles[i]), null, installOptions);
+                            var operation = SetupApplication.PackageManager.AddPackageAsync(new Uri(tmpFiles[i]), null, DeploymentOptions.ForceApplicationShutdown);
                             operation.Progress = (op, p) =>
                             {
                                 // Overall = completed packages times the share, plus this
                                 // package's percent of one share; i=2 at 50% gives 2*25+12.5 = 62
                                 // after truncation.
-                                Progress = (uint)(i * percentage + ((float)p.percentage * percentage) / 100);
+                                Progress = (uint)(i * percentage + (p.percentage * percentage) / 100);
                             };
                             var r = await operation;
 

@@ -25,12 +25,11 @@ namespace NGenuityInstaller.Pages.ViewModel
             }
             catch (Exception)
             {
-                var msg = Application.Current.Resources["GenericInstallError"];
                 Activate(new PageEventArgs
                 {
                     NextPage = PageType.FailedPage,
                     ActivationType = ActivationType.Before,
-                    Arg = msg
+                    Arg = Application.Current.Resources["GenericInstallError"]
                 });
             }
         }

@@ -36,12 +36,11 @@ namespace NGenuityInstaller.Pages.ViewModel
             catch (Exception)
             {
                 SetupApplication.Installing = false;
-                var msg = Application.Current.Resources["GenericInstallError"];
                 Activate(new PageEventArgs
                 {
                     NextPage = PageType.FailedPage,
                     ActivationType = ActivationType.Before,
-                    Arg = msg
+                    Arg = Application.Current.Resources["GenericInstallError"]
                 });
             }
         }
