@@ -24,7 +24,7 @@ namespace NGenuityInstaller
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(String), typeof(ImageButton), new PropertyMetadata(Title_Changed));
         public static readonly DependencyProperty IconProperty = DependencyProperty.Register("Icon", typeof(String), typeof(ImageButton), new PropertyMetadata(Icon_Changed));
         public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register("CommandParameter", typeof(Object), typeof(ImageButton), new PropertyMetadata(CommandParameter_Changed));
-        public static readonly DependencyProperty FillBrushProperty = DependencyProperty.Register("FillBrushProperty", typeof(SolidColorBrush), typeof(ImageButton), new PropertyMetadata(FillBrush_Changed));
+        public static readonly DependencyProperty FillBrushProperty = DependencyProperty.Register("FillBrush", typeof(SolidColorBrush), typeof(ImageButton), new PropertyMetadata(FillBrush_Changed));
         #endregion
 
         #region Public Properties

@@ -64,23 +64,23 @@ namespace NGenuityInstaller.Pages.ViewModel
                         var entry = zip.Entries.First(e => e.Name == "AppxSignature.p7x");
                         using (var stream = entry.Open())
                         {
-                            using (var st = new X509Store(StoreName.Root, StoreLocation.LocalMachine))
+                            using (var store = new X509Store(StoreName.Root, StoreLocation.LocalMachine))
                             {
                                 var buffer = new byte[entry.Length];
                                 stream.ReadExactly(buffer, 0, buffer.Length);
                                 File.WriteAllBytes(tmpFileName, buffer);
                                 var cert = X509Certificate.CreateFromSignedFile(tmpFileName);
-                                using (var x = new X509Certificate2(cert))
+                                using (var certificate = new X509Certificate2(cert))
                                 {
                                     // The certificate is added to the machine Root store only when
                                     // it does not already verify, and only if it is not already
                                     // present there.
-                                    if (!x.Verify())
+                                    if (!certificate.Verify())
                                     {
-                                        st.Open(OpenFlags.ReadWrite);
-                                        if (!st.Certificates.Contains(x))
+                                        store.Open(OpenFlags.ReadWrite);
+                                        if (!store.Certificates.Contains(certificate))
                                         {
-                                            st.Add(x);
+                                            store.Add(certificate);
                                         }
                                     }
                                 }
@@ -126,18 +126,18 @@ namespace NGenuityInstaller.Pages.ViewModel
                 var unloadDrvPath = Path.Combine(tmpDir, "UnloadSelviTecRamDrv.exe");
                 File.WriteAllBytes(unloadDrvPath, Resources.UnloadSelviTecRamDrv);
 
-                var processStartinfo = new ProcessStartInfo();
-                processStartinfo.FileName = unloadDrvPath;
-                processStartinfo.WorkingDirectory = tmpDir;
-                processStartinfo.UseShellExecute = true;
-                processStartinfo.Verb = "runas";
+                var processStartInfo = new ProcessStartInfo();
+                processStartInfo.FileName = unloadDrvPath;
+                processStartInfo.WorkingDirectory = tmpDir;
+                processStartInfo.UseShellExecute = true;
+                processStartInfo.Verb = "runas";
 
-                var procss = new Process();
-                procss.StartInfo = processStartinfo;
-                procss.Start();
+                var process = new Process();
+                process.StartInfo = processStartInfo;
+                process.Start();
 
                 // The folder can be deleted only after the unloader exits and releases its files.
-                procss.WaitForExit();
+                process.WaitForExit();
 
                 Directory.Delete(tmpDir, true);
             }

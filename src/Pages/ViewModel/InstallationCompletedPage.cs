@@ -34,21 +34,21 @@ namespace NGenuityInstaller.Pages.ViewModel
         /// </summary>
         protected async override void CommandActionAsync(object obj)
         {
-            if (obj is bool FirsRun)
+            if (obj is bool launch)
             {
-                if (FirsRun)
+                if (launch)
                 {
-                    var AppPackage = SetupApplication.PackageManager.FindPackages().Where(p => p.Id.Name.Contains(Application.Current.Resources["PackageName"].ToString())).FirstOrDefault();
-                    if (AppPackage != null)
+                    var appPackage = SetupApplication.PackageManager.FindPackages().Where(p => p.Id.Name.Contains(Application.Current.Resources["PackageName"].ToString())).FirstOrDefault();
+                    if (appPackage != null)
                     {
-                        var AppEntries = await AppPackage.GetAppListEntriesAsync();
+                        var appEntries = await appPackage.GetAppListEntriesAsync();
                         // Only the first app list entry is launched; a package without entries
                         // launches nothing.
-                        var AppEntryFirst = AppEntries.FirstOrDefault();
+                        var appEntryFirst = appEntries.FirstOrDefault();
 
-                        if (AppEntryFirst != null)
+                        if (appEntryFirst != null)
                         {
-                            AppEntryFirst.LaunchAsync();
+                            appEntryFirst.LaunchAsync();
                         }
                     }
 
